@@ -10,7 +10,7 @@ public class Interact : MonoBehaviour
 {
     /// <summary>
     /// Stays true while a dialogue is showing. Player checks it to block new interactions, and
-    /// DialogueWindow clears it on close.
+    /// DialogueWindow clears it on close. Interaction clears it at once when it opens no dialogue.
     /// </summary>
     public bool open;
     private DialogueWindow dw;
@@ -126,11 +126,13 @@ public class Interact : MonoBehaviour
 
             case "door":
                 // Doors do nothing here, because Player moves the player through ChangeRoom.
+                open = false;
                 break;
 
             case "":
             default:
                print("Nothing to do");
+                open = false;
                 break;
         }
         // Cleared after every interaction, so using the same object again means leaving and

@@ -88,10 +88,10 @@ public class Player : MonoBehaviour
                     }
                     else
                     {
-                        inter.DoStuff();
-
-                        // Blocks further Z presses until DialogueWindow.CloseDialogue clears it.
+                        // Blocks further Z presses until DialogueWindow.CloseDialogue clears it. It is set
+                        // before DoStuff, so an interaction that opens no dialogue can clear it again.
                         inter.open = true;
+                        inter.DoStuff();
 
                         actionui.SetActive(false);
 
