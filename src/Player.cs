@@ -121,11 +121,12 @@ public class Player : MonoBehaviour
 
     IEnumerator ChangeRoom()
     {
-
+        // Read now, because leaving the door's trigger during the wait clears door.
+        Transform target = door.newPosition;
         fade.CallFade(true);
         // Waits for the fade to reach black before moving, so the jump is hidden.
         yield return new WaitForSeconds(1f);
-        transform.position = door.newPosition.position;
+        transform.position = target.position;
         yield return new WaitForSeconds(0.2f);
         fade.CallFade(false);
 

@@ -188,6 +188,14 @@ public class GameTests
         Assert.Equal(GameObject.Find("DoorExit").transform.position, player.position);
         Program.Command("wait 1");
         Assert.Equal(0f, cover.alpha);
+
+        // Walking out of the door's trigger during the wait still moves the player.
+        player.position = new Vector3(0f, 0f, 0f);
+        Program.Command("up 1.5");
+        Program.Command("z");
+        Program.Command("down 0.6");
+        Program.Command("wait 0.6");
+        Assert.Equal(GameObject.Find("DoorExit").transform.position, player.position);
     }
 
     [Fact]
