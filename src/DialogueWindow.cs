@@ -61,6 +61,10 @@ public class DialogueWindow : MonoBehaviour
         {
             cg.alpha = 0;
         }
+        if (b)
+        {
+            cg.alpha = 1f;
+        }
 
     }
 
