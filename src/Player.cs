@@ -168,10 +168,7 @@ public class Player : MonoBehaviour
         }
         else if (col.gameObject.GetComponent<Door>())
         {
-            Door o = col.gameObject.GetComponent<Door>();
-
-          
-            door = o;
+            door = col.gameObject.GetComponent<Door>();
            
             isdoor = true;
         }
