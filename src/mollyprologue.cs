@@ -21,10 +21,10 @@ public class mollyprologue : MonoBehaviour
        
 
         t = GetComponent<Text>();
-        StartCoroutine(GoGo());
+        StartCoroutine(ScrollText());
     }
 
-    IEnumerator GoGo()
+    IEnumerator ScrollText()
     {
         yield return new WaitForSeconds(1f);
         for (int i = 0; i < s.Length; i++)
