@@ -40,28 +40,28 @@ public class DialogueWindow : MonoBehaviour
 
     }
 
-    IEnumerator ChangeAlpha(bool b)
+    IEnumerator ChangeAlpha(bool fadeIn)
     {
         for (float i = 0; i < 1f; i += 0.05f)
         {
             yield return new WaitForSeconds(0.01f);
-            if (!b)
+            if (!fadeIn)
             {
                 cg.alpha = 1f - i;
                
             }
-            if (b)
+            if (fadeIn)
             {
                 cg.alpha = i;
                 
             }
 
         }
-        if (!b)
+        if (!fadeIn)
         {
             cg.alpha = 0;
         }
-        if (b)
+        if (fadeIn)
         {
             cg.alpha = 1f;
         }

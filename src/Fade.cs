@@ -21,18 +21,18 @@ public class Fade : MonoBehaviour
        CallFade(false);
     }
 
-    IEnumerator Fades(bool b)
+    IEnumerator Fades(bool fadeOut)
     {
         // Twenty steps of 0.05 with at least a frame each, so a fade lasts about 0.2 s or longer
         // at low frame rates.
         for (float i = 0f; i < 1f; i+=0.05f)
         {
             yield return new WaitForSeconds(0.01f);
-            if (b)
+            if (fadeOut)
             {
                 cg.alpha = i;
             }
-            if (!b)
+            if (!fadeOut)
             {
                 cg.alpha = 1f - i;
             }
@@ -40,20 +40,20 @@ public class Fade : MonoBehaviour
        
         // The float steps stop short of the end value (the last is about 0.95), so the end alpha
         // is set exactly here.
-        if (!b)
+        if (!fadeOut)
         {
             cg.alpha = 0f;
         }
-        if (b)
+        if (fadeOut)
         {
             cg.alpha = 1f;
         }
 
     }
 
-    public void CallFade(bool b)
+    public void CallFade(bool fadeOut)
     {
 
-        StartCoroutine(Fades(b));
+        StartCoroutine(Fades(fadeOut));
     }
 }
