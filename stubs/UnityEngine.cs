@@ -100,8 +100,8 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        Vector3 local;
-        Transform up;
+        Vector3 localPosition;
+        Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
         public Quaternion rotation;
 
@@ -110,19 +110,19 @@ namespace UnityEngine
         /// </summary>
         public Vector3 position
         {
-            get => up == null ? local : up.position + local;
-            set => local = up == null ? value : value - up.position;
+            get => parentTransform == null ? localPosition : parentTransform.position + localPosition;
+            set => localPosition = parentTransform == null ? value : value - parentTransform.position;
         }
 
         public Transform parent
         {
-            get => up;
+            get => parentTransform;
             set
             {
                 Vector3 world = position;
-                up?.children.Remove(this);
-                up = value;
-                up?.children.Add(this);
+                parentTransform?.children.Remove(this);
+                parentTransform = value;
+                parentTransform?.children.Add(this);
                 position = world;
             }
         }
